@@ -16,6 +16,10 @@ public class StartButton : MonoBehaviour
         // Targets are gathered once. targets[0] must exist before running becomes true.
         targets = GameObject.FindGameObjectsWithTag("Target");
     }
+    public void OnClick()
+    {
+        running = true;
+    }
     public bool RunningStatus()
     {
         return running;
