@@ -79,18 +79,23 @@ namespace UnityEngine
         {
             if (obj is GameObject gameObject)
             {
-                foreach (Transform child in gameObject.transform.children.ToArray())
-                    DestroyNow(child.gameObject);
-                gameObject.destroyed = true;
-                foreach (Component component in gameObject.components)
-                    component.destroyed = true;
                 gameObject.transform.parent?.children.Remove(gameObject.transform);
+                MarkDestroyed(gameObject);
             }
             else if (obj is Component component)
             {
                 component.destroyed = true;
                 component.gameObject.components.Remove(component);
             }
+        }
+
+        internal static void MarkDestroyed(GameObject gameObject)
+        {
+            gameObject.destroyed = true;
+            foreach (Component component in gameObject.components)
+                component.destroyed = true;
+            foreach (Transform child in gameObject.transform.children)
+                MarkDestroyed(child.gameObject);
         }
 
         // Awake runs once, for objects of a scene; while a scene is built it waits until all its objects exist.
@@ -167,7 +172,7 @@ namespace UnityEngine
 
         static bool IsList(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
 
-        static bool IsPlainClass(Type type) => type.IsClass && !type.IsArray && !type.IsGenericType && !typeof(Delegate).IsAssignableFrom(type)
+        static bool IsPlainClass(Type type) => type.IsClass && type != typeof(string) && !type.IsArray && !type.IsGenericType && !typeof(Delegate).IsAssignableFrom(type)
             && (type.Attributes & TypeAttributes.Serializable) != 0;
 
         static bool Stored(Type type) => type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
@@ -292,7 +297,7 @@ namespace UnityEngine.SceneManagement
             pending = -1;
             if (active != null)
                 foreach (GameObject gameObject in active.objects)
-                    Engine.DestroyNow(gameObject);
+                    Engine.MarkDestroyed(gameObject);
             active = new Scene { buildIndex = index };
             Engine.loading = true;
             try
