@@ -19,13 +19,13 @@ public static class LevelScene
         new Coordinates
         {
             waypoints = new[] { new Vector2(2, 2), new Vector2(6, 5), new Vector2(9, 9) },
-            towers = new[] { new Vector2(4, 2), new Vector2(5, 5), new Vector2(7, 5), new Vector2(8, 8) },
+            towers = new[] { new Vector2(4, 2), new Vector2(6, 4), new Vector2(7, 5), new Vector2(8, 8) },
             volcano = new[] { new Vector2(2, 9) }, beach = new[] { new Vector2(9, 2) }, green = new[] { new Vector2(5, 9) },
         },
         new Coordinates
         {
             waypoints = new[] { new Vector2(9, 2), new Vector2(5, 5), new Vector2(2, 9) },
-            towers = new[] { new Vector2(8, 4), new Vector2(6, 5), new Vector2(4, 5), new Vector2(3, 8) },
+            towers = new[] { new Vector2(8, 3), new Vector2(7, 4), new Vector2(5, 6), new Vector2(2, 8) },
             volcano = new[] { new Vector2(9, 9) }, beach = new[] { new Vector2(2, 2) }, green = new[] { new Vector2(6, 9) },
         },
     };
@@ -151,20 +151,20 @@ public static class LevelScene
             (inventory.q2Images[i] = Layout.Make("Queue 2 Slot " + (i + 1), canvas).AddComponent<Image>()).sprite = inventory.defaultQueueImage;
         }
 
-        TMP_Text coins = Layout.Label("Coins", canvas);
+        TMP_Text coins = Layout.Label("Coins Text", canvas);
         queue.coins = (TextMeshProUGUI)coins;
         var playerCoins = coins.gameObject.AddComponent<TextForPlayerCoins>();
         playerCoins.InventoryQue = inventoryObject;
         playerCoins.coinDisplay = coins;
-        TMP_Text enemyCoinsLabel = Layout.Label("Enemy Coins", canvas);
+        TMP_Text enemyCoinsLabel = Layout.Label("Enemy Coins Text", canvas);
         var enemyCoins = enemyCoinsLabel.gameObject.AddComponent<TextForEnemyCoins>();
         enemyCoins.EnemyAI = enemyObject;
         enemyCoins.coinDisplay = enemyCoinsLabel;
-        TMP_Text healthLabel = Layout.Label("Enemy Health", canvas);
+        TMP_Text healthLabel = Layout.Label("Enemy Health Text", canvas);
         var health = healthLabel.gameObject.AddComponent<TextForCoinsRemaining>();
         health.EnemyAI = gameManager;
         health.coinDisplay = healthLabel;
-        TMP_Text waveLabel = Layout.Label("Wave", canvas);
+        TMP_Text waveLabel = Layout.Label("Wave Text", canvas);
         var wave = waveLabel.gameObject.AddComponent<TextForWave>();
         wave.gameManager = gameManager;
         wave.waveDisplay = waveLabel;

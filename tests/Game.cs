@@ -38,3 +38,30 @@ static class Game
 
     public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
 }
+
+static class Level
+{
+    public static GameControl Control => Game.Get<GameControl>("Game Manager");
+    public static InventoryManager Inventory => Game.Get<InventoryManager>("InventoryManager");
+    public static InventoryToQueue Queue => Game.Get<InventoryToQueue>("InventoryManager");
+    public static EnemyAI Enemy => Game.Get<EnemyAI>("EnemyAI");
+    public static PathWayGenerator Path => Game.Get<PathWayGenerator>("Map");
+
+    // Level 1 without the opponent's towers, so that nothing shoots.
+    public static void LoadQuiet()
+    {
+        Game.Load(1);
+        Enemy.StartingTowers = new int[0];
+        Enemy.enemyCoins = 0;
+    }
+
+    // A unit made from the level's own prefab, standing where it is put.
+    public static GameObject Unit(Vector3 at) => UnityEngine.Object.Instantiate(Inventory.pawnPrefab, at, Quaternion.identity);
+
+    public static Vector3 Position(string name) => GameObject.Find(name).transform.position;
+
+    // The six hexes beside x, y on MapGenerator's grid (odd rows shifted to higher x).
+    public static (int, int)[] Neighbours(int x, int y) => y % 2 == 0
+        ? new[] { (x - 1, y + 1), (x, y + 1), (x + 1, y), (x, y - 1), (x - 1, y - 1), (x - 1, y) }
+        : new[] { (x, y + 1), (x + 1, y + 1), (x + 1, y), (x + 1, y - 1), (x, y - 1), (x - 1, y) };
+}
