@@ -47,12 +47,13 @@ static class Level
     public static EnemyAI Enemy => Game.Get<EnemyAI>("EnemyAI");
     public static PathWayGenerator Path => Game.Get<PathWayGenerator>("Map");
 
-    // Level 1 without the opponent's towers, so that nothing shoots.
+    // Level 1 past its third frame, the map laid, without the opponent's towers, so that nothing shoots.
     public static void LoadQuiet()
     {
         Game.Load(1);
         Enemy.StartingTowers = new int[0];
         Enemy.enemyCoins = 0;
+        Game.Frames(3);
     }
 
     // A unit made from the level's own prefab, standing where it is put.
@@ -64,4 +65,23 @@ static class Level
     public static (int, int)[] Neighbours(int x, int y) => y % 2 == 0
         ? new[] { (x - 1, y + 1), (x, y + 1), (x + 1, y), (x, y - 1), (x - 1, y - 1), (x - 1, y) }
         : new[] { (x, y + 1), (x + 1, y + 1), (x + 1, y), (x + 1, y - 1), (x, y - 1), (x - 1, y) };
+}
+
+static class Units
+{
+    // A pawn whose unit data has no speed, so that it stays where it is put.
+    public static GameObject Still(Vector3 at)
+    {
+        Level.Inventory.pawnPrefab.GetComponent<PlayerUnitControl>().playerUnitData.moveSpeed = 0;
+        return Level.Unit(at);
+    }
+
+    public static GameObject Bullet(GameObject tower, Vector3 at, GameObject target)
+    {
+        GameObject bullet = UnityEngine.Object.Instantiate(tower.GetComponent<EnemyAttackScript>().ball, at, Quaternion.identity);
+        bullet.GetComponent<BulletMovementScript>().target = target;
+        return bullet;
+    }
+
+    public static Vector3 Lifted(GameObject spot) => spot.transform.position + new Vector3(0, spot.transform.localScale.y * .07f / 2, 0);
 }

@@ -8,7 +8,7 @@ public class WalkTests
     static GameObject SendKnight()
     {
         Level.LoadQuiet();
-        Game.Frames(5);
+        Game.Frames(2);
         Game.Run("click 4");
         Game.Run("click Charge");
         return GameObject.FindGameObjectWithTag("Player");
