@@ -36,6 +36,10 @@ static class Game
         return log.ToString().Substring(before);
     }
 
+    // The start's mouse command over a ground point: screen (X, Y) lies over x = X / 20, z = Y / 20.
+    public static string Click(Vector3 at, int button = 0) =>
+        Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "mouse {0} {1} {2}", at.x * 20, at.z * 20, button));
+
     public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
 }
 
