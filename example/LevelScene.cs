@@ -151,23 +151,15 @@ public static class LevelScene
             (inventory.q2Images[i] = Layout.Make("Queue 2 Slot " + (i + 1), canvas).AddComponent<Image>()).sprite = inventory.defaultQueueImage;
         }
 
-        TMP_Text coins = Layout.Label("Coins Text", canvas);
-        queue.coins = (TextMeshProUGUI)coins;
-        var playerCoins = coins.gameObject.AddComponent<TextForPlayerCoins>();
-        playerCoins.InventoryQue = inventoryObject;
-        playerCoins.coinDisplay = coins;
-        TMP_Text enemyCoinsLabel = Layout.Label("Enemy Coins Text", canvas);
-        var enemyCoins = enemyCoinsLabel.gameObject.AddComponent<TextForEnemyCoins>();
-        enemyCoins.EnemyAI = enemyObject;
-        enemyCoins.coinDisplay = enemyCoinsLabel;
-        TMP_Text healthLabel = Layout.Label("Enemy Health Text", canvas);
-        var health = healthLabel.gameObject.AddComponent<TextForCoinsRemaining>();
-        health.EnemyAI = gameManager;
-        health.coinDisplay = healthLabel;
-        TMP_Text waveLabel = Layout.Label("Wave Text", canvas);
-        var wave = waveLabel.gameObject.AddComponent<TextForWave>();
-        wave.gameManager = gameManager;
-        wave.waveDisplay = waveLabel;
+        TextMeshProUGUI label;
+        var playerCoins = Hud<TextForPlayerCoins>("Coins Text", canvas, out label);
+        (playerCoins.InventoryQue, playerCoins.coinDisplay, queue.coins) = (inventoryObject, label, label);
+        var enemyCoins = Hud<TextForEnemyCoins>("Enemy Coins Text", canvas, out label);
+        (enemyCoins.EnemyAI, enemyCoins.coinDisplay) = (enemyObject, label);
+        var health = Hud<TextForCoinsRemaining>("Enemy Health Text", canvas, out label);
+        (health.EnemyAI, health.coinDisplay) = (gameManager, label);
+        var wave = Hud<TextForWave>("Wave Text", canvas, out label);
+        (wave.gameManager, wave.waveDisplay) = (gameManager, label);
 
         control.winScreen = EndScreen("Win Screen", canvas);
         control.loseScreen = EndScreen("Lose Screen", canvas);
@@ -194,6 +186,13 @@ public static class LevelScene
         piece.AddComponent<CharacterSelector>();
         piece.AddComponent<PlayerMovement>();
         Layout.Collider(piece, 0.5f, new Vector3(0, 0.5f, 0));
+    }
+
+    // A label with the script that fills it.
+    static T Hud<T>(string name, Transform canvas, out TextMeshProUGUI label) where T : Component
+    {
+        label = Layout.Label(name, canvas);
+        return label.gameObject.AddComponent<T>();
     }
 
     // A tile prefab that PathWayGenerator puts in a hex's place.

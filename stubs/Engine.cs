@@ -130,8 +130,9 @@ namespace UnityEngine
                     Call(behaviour, name, args);
         }
 
-        // As the engine's console prints an exception: type, message, then where it was thrown.
-        internal static void Report(Exception e) => Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+        // As the engine's console prints an exception: type and message, then the scripts' frames where it was thrown.
+        internal static void Report(Exception e) => Console.WriteLine(string.Join("\n", new[] { e.GetType().Name + ": " + e.Message }
+            .Concat((e.StackTrace ?? "").Split('\n').Where(frame => !frame.Contains(" System.") && !frame.Contains(" UnityEngine.")))));
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {

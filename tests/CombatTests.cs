@@ -6,10 +6,7 @@ public class CombatTests
     [Fact]
     public void ATowerFiresOnlyAtAUnitStrictlyInRangeThenWaits()
     {
-        Game.Load(1);
-        Level.Enemy.enemyCoins = 0;
-        Game.Frames(4);
-        GameObject tower = GameObject.Find("Freeze Tower(Clone)");
+        GameObject tower = Level.LoadStartingTower();
         Vector3 at = tower.transform.position;
         GameObject unit = Units.Still(at + new Vector3(0, 0, 6.5f));
         Game.Frames(3);
@@ -25,13 +22,20 @@ public class CombatTests
         Assert.NotNull(GameObject.Find("Freeze Tower Bullet(Clone)"));
     }
 
-    [Fact]
-    public void ABulletThatMeetsAUnitTakesItsDamageOffAndIsDestroyed()
+    // A basic tower's bullet at speed 5, aimed at a still unit 10 away.
+    static (GameObject, GameObject) BulletTenAwayAtFive()
     {
         Level.LoadQuiet();
         GameObject unit = Units.Still(new Vector3(0, 0, -20));
         GameObject bullet = Units.Bullet(Level.Enemy.basicTowerPrefab, new Vector3(10, 0.5f, -20), unit);
         bullet.GetComponent<BulletMovementScript>().speed = 5;
+        return (unit, bullet);
+    }
+
+    [Fact]
+    public void ABulletThatMeetsAUnitTakesItsDamageOffAndIsDestroyed()
+    {
+        (GameObject unit, GameObject bullet) = BulletTenAwayAtFive();
         string log = Game.Run("wait 2");
         Assert.Contains("player Hit", log);
         Assert.True(bullet == null);
@@ -41,10 +45,7 @@ public class CombatTests
     [Fact]
     public void ABulletAimsOnceFliesFlatAndAMissIsGoneAfterItsFlightTimeAndASecond()
     {
-        Level.LoadQuiet();
-        GameObject unit = Units.Still(new Vector3(0, 0, -20));
-        GameObject bullet = Units.Bullet(Level.Enemy.basicTowerPrefab, new Vector3(10, 0.5f, -20), unit);
-        bullet.GetComponent<BulletMovementScript>().speed = 5;
+        (GameObject unit, GameObject bullet) = BulletTenAwayAtFive();
         Game.Frames(2);
         unit.transform.position = new Vector3(0, 0, -30);
         Game.Run("wait 2.9");

@@ -60,6 +60,15 @@ static class Level
         Game.Frames(3);
     }
 
+    // Level 1 past its fourth frame, the opponent's starting tower started, no coins to buy more.
+    public static GameObject LoadStartingTower()
+    {
+        Game.Load(1);
+        Enemy.enemyCoins = 0;
+        Game.Frames(4);
+        return GameObject.Find("Freeze Tower(Clone)");
+    }
+
     // A unit made from the level's own prefab, standing where it is put.
     public static GameObject Unit(Vector3 at) => UnityEngine.Object.Instantiate(Inventory.pawnPrefab, at, Quaternion.identity);
 

@@ -8,10 +8,7 @@ public class PointerTests
     [Fact]
     public void ClickingATowerShowsItsRangeAndAClickElsewhereHidesIt()
     {
-        Game.Load(1);
-        Level.Enemy.enemyCoins = 0;
-        Game.Frames(4);
-        GameObject tower = GameObject.Find("Freeze Tower(Clone)");
+        GameObject tower = Level.LoadStartingTower();
         GameObject range = tower.transform.GetChild(0).gameObject;
         Game.Click(tower.transform.position);
         Assert.True(range.activeSelf);
