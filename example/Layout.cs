@@ -23,21 +23,15 @@ public static class Layout
         return prefab;
     }
 
-    public static SphereCollider Collider(GameObject on, float radius, Vector3 center = default, bool trigger = false)
+    public static void Collider(GameObject on, float radius, Vector3 center = default, bool trigger = false)
     {
         var collider = on.AddComponent<SphereCollider>();
         collider.radius = radius;
         collider.center = center;
         collider.isTrigger = trigger;
-        return collider;
     }
 
-    public static MeshRenderer Renderer(GameObject on, float r, float g, float b)
-    {
-        var renderer = on.AddComponent<MeshRenderer>();
-        renderer.material.color = new Color(r, g, b);
-        return renderer;
-    }
+    public static void Renderer(GameObject on, float r, float g, float b) => on.AddComponent<MeshRenderer>().material.color = new Color(r, g, b);
 
     // A field that the scene sets though the script keeps it private ([SerializeField]).
     public static void Set(object target, string field, object value) =>

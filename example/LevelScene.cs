@@ -71,7 +71,7 @@ public static class LevelScene
         GameObject plains = Template("Plains", map, 0.5f, 0.8f, 0.3f);
         Forbid(forest, desert);
         Forbid(desert, forest);
-        Forbid(plains, null);
+        Forbid(plains);
 
         GameObject gameManager = Layout.Make("Game Manager");
         var control = gameManager.AddComponent<GameControl>();
@@ -216,11 +216,11 @@ public static class LevelScene
     }
 
     // The same rule on all six sides.
-    static void Forbid(GameObject template, GameObject forbidden)
+    static void Forbid(GameObject template, params GameObject[] forbidden)
     {
         RuleList limits = template.GetComponent<HexBehavior>().limits;
         for (int side = 0; side < 6; side++)
-            limits.ruleList.Add(new Rules { rules = forbidden == null ? new System.Collections.Generic.List<GameObject>() : new System.Collections.Generic.List<GameObject> { forbidden } });
+            limits.ruleList.Add(new Rules { rules = new System.Collections.Generic.List<GameObject>(forbidden) });
     }
 
     static void Zone(string name, string tag, Vector3 at)

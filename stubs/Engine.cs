@@ -39,10 +39,9 @@ namespace UnityEngine
                             }
                 }
                 Physics.MouseOver();
-                foreach (GameObject gameObject in scene.objects.ToArray())
-                    foreach (Component component in gameObject.components.ToArray())
-                        if (component is MonoBehaviour behaviour && behaviour.started && !behaviour.destroyed && gameObject.activeInHierarchy)
-                            Call(behaviour, "Update");
+                foreach (MonoBehaviour behaviour in All<MonoBehaviour>())
+                    if (behaviour.started)
+                        Call(behaviour, "Update");
                 foreach (UnityEngine.AI.NavMeshAgent agent in All<UnityEngine.AI.NavMeshAgent>())
                     agent.Step();
                 foreach (Rigidbody body in All<Rigidbody>())
