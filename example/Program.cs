@@ -21,6 +21,7 @@ public static class Program
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
             Run(line);
+        PlayerPrefs.Save();
     }
 
     // The scenes in build order: 0 the main menu, 1 and 2 the levels.

@@ -11,9 +11,7 @@ public class EnemyTowerDisplayStats : MonoBehaviour
     void Start()
     {
         mmtw = FindObjectOfType<MouseMapToWorld>();
-        // This finds one EnemyAttackScript in the scene, not necessarily this tower's, so the
-        // range shown is that script's.
-        eas = FindObjectOfType<EnemyAttackScript>();
+        eas = GetComponent<EnemyAttackScript>();
         rangeIndicator = transform.GetChild(0).gameObject; //targets the range indicator of our cylinder mesh
         showTowerStats = false;
     }

@@ -6,13 +6,15 @@ using Xunit;
 public class PointerTests
 {
     [Fact]
-    public void ClickingATowerShowsItsRangeAndAClickElsewhereHidesIt()
+    public void ClickingATowerShowsItsOwnRangeAndAClickElsewhereHidesIt()
     {
-        GameObject tower = Level.LoadStartingTower();
+        Level.LoadStartingTower();
+        // A Fast Tower (range 5) beside the starting Freeze Tower (range 6).
+        GameObject tower = Object.Instantiate(Level.Enemy.fastTowerPrefab, Level.Position("hex_1_5"), Quaternion.identity);
         GameObject range = tower.transform.GetChild(0).gameObject;
         Game.Click(tower.transform.position);
         Assert.True(range.activeSelf);
-        Assert.Equal(new Vector3(12, 12, 12), range.transform.localScale);
+        Assert.Equal(new Vector3(10, 10, 10), range.transform.localScale);
         Game.Click(Level.Position("hex_3_7"));
         Assert.False(range.activeSelf);
     }

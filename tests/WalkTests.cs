@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -77,5 +79,10 @@ public class WalkTests
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Game.Run("click Main Menu");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        // Restart's flag is on disk once the start's input ends.
+        if (File.Exists(PlayerPrefs.path)) File.Delete(PlayerPrefs.path);
+        Console.SetIn(new StringReader(""));
+        Program.Main();
+        Assert.Equal(new[] { "newGame=1" }, File.ReadAllLines(PlayerPrefs.path));
     }
 }
