@@ -88,9 +88,8 @@ public class LevelTests
         Game.Frames(2);
         Assert.Null(GameObject.Find("Freeze Tower(Clone)"));
         Game.Frames(1);
-        Transform spot = Level.Path.towersForAI[0].transform;
-        Vector3 lifted = spot.position + new Vector3(0, spot.localScale.y * .07f / 2, 0);
-        Assert.Equal(lifted, GameObject.Find("Freeze Tower(Clone)").transform.position);
+        GameObject spot = Level.Path.towersForAI[0];
+        Assert.Equal(Units.Lifted(spot), GameObject.Find("Freeze Tower(Clone)").transform.position);
         Assert.True(spot.GetComponent<TowerPlacement>().full);
     }
 
