@@ -15,7 +15,7 @@ public static class Layout
         return made;
     }
 
-    // An object of no scene, for the scripts' prefab fields; its children are made with Make and moved under it.
+    // An object of no scene, for the scripts' prefab fields; Make with it as parent moves a child there.
     public static GameObject Prefab(string name, string tag = "Untagged")
     {
         GameObject prefab = GameObject.CreatePrefab(name);

@@ -196,23 +196,22 @@ public static class LevelScene
     }
 
     // A tile prefab that PathWayGenerator puts in a hex's place.
-    static GameObject Tile(string name, string tag, float r, float g, float b)
-    {
-        GameObject tile = Layout.Prefab(name, tag);
-        tile.AddComponent<HexBehavior>().hex = tile;
-        Layout.Collider(tile, 0.85f);
-        Layout.Renderer(tile, r, g, b);
-        return tile;
-    }
+    static GameObject Tile(string name, string tag, float r, float g, float b) => HexTile(Layout.Prefab(name, tag), r, g, b);
 
     static GameObject Template(string name, GameObject map, float r, float g, float b)
     {
         GameObject template = Layout.Make(name, map.transform, new Vector3(-10, 0, -10));
         template.tag = "defaultplains";
-        template.AddComponent<HexBehavior>().hex = template;
-        Layout.Collider(template, 0.85f);
-        Layout.Renderer(template, r, g, b);
-        return template;
+        return HexTile(template, r, g, b);
+    }
+
+    // A hex's behaviour pointing at itself, its collider and its colour.
+    static GameObject HexTile(GameObject tile, float r, float g, float b)
+    {
+        tile.AddComponent<HexBehavior>().hex = tile;
+        Layout.Collider(tile, 0.85f);
+        Layout.Renderer(tile, r, g, b);
+        return tile;
     }
 
     // The same rule on all six sides.
@@ -245,7 +244,7 @@ public static class LevelScene
         unit.AddComponent<NavMeshAgent>();
         unit.AddComponent<ThePlayers>();
         Layout.Collider(unit, 0.5f, new Vector3(0, 0.5f, 0));
-        Layout.Make("Head").transform.SetParent(unit.transform);
+        Layout.Make("Head", unit.transform);
         return unit;
     }
 
@@ -265,9 +264,7 @@ public static class LevelScene
         attack.waitTime = waitTime;
         tower.AddComponent<EnemyTowerDisplayStats>();
         Layout.Collider(tower, 0.5f, new Vector3(0, 0.5f, 0));
-        GameObject indicator = Layout.Make("Range");
-        indicator.transform.SetParent(tower.transform);
-        indicator.SetActive(false);
+        Layout.Make("Range", tower.transform).SetActive(false);
         return tower;
     }
 
