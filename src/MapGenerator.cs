@@ -124,6 +124,7 @@ public class MapGenerator : MonoBehaviour
         StartHex.tag = "plains";
         Debug.Log("Start Hex is " + StartHex.name);
 
+        Destroy(hexes[randX, randY]);
         hexes[randX, randY] = StartHex;
         Debug.Log(hexes[randX, randY]);
         
@@ -175,8 +176,6 @@ public class MapGenerator : MonoBehaviour
                                                 if (neighborRule.ruleList[k + valAdd].rules.Contains(GenObjects[i2]))
                                                 {
                                                     // Rebuilds the array without the matched template.
-                                                    // If every candidate is removed, the Random.Range
-                                                    // below gives 0 and indexing throws.
                                                     GameObject[] updatedGenObjects = new GameObject[GenObjects.GetLength(0) - 1];
                                                     GameObject removedObject = GenObjects[i2];
                                                     int j2 = 0;
@@ -189,6 +188,8 @@ public class MapGenerator : MonoBehaviour
                                                         }
                                                     }
                                                     GenObjects = updatedGenObjects;
+                                                    // The next candidate has moved into this index.
+                                                    i2--;
                                                 }
                                             }
                                         }
@@ -198,8 +199,12 @@ public class MapGenerator : MonoBehaviour
                             }
                         }
                     }
+                    // A hex whose neighbours rule out every template stays a placeholder.
+                    if (GenObjects.GetLength(0) == 0)
+                    {
+                        continue;
+                    }
                     i = Random.Range(0, GenObjects.GetLength(0));
-                    // Only a new object is spawned; the placeholder tile is not destroyed here.
                     GameObject HexGen = Instantiate(GenObjects[i], hexes[x, y].transform.position, Quaternion.identity);
                     HexBehavior hexcomp = hexes[x, y].GetComponent<HexBehavior>();
                     HexGen.transform.SetParent(transform);
@@ -208,6 +213,7 @@ public class MapGenerator : MonoBehaviour
                     HexGen.GetComponent<HexBehavior>().neighbors = hexcomp.neighbors;
                     HexGen.name = "hex_" + x + "_" + y;
                     HexGen.tag = "plains";
+                    Destroy(hexes[x, y]);
                     hexes[x, y] = HexGen;
 
                     for (int j = 0; j < 6; j++)

@@ -8,27 +8,45 @@ public class LevelTests
 {
     static Color Colour(GameObject tile) => tile.GetComponent<MeshRenderer>().material.color;
 
-    [Fact]
-    public void TheMapFillsTheInnerHexesWithTemplatesWhoseRulesHold()
+    // With the levels' rules, and with each template forbidding both others, so that some hexes have none left.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheMapFillsTheInnerHexesWithTemplatesWhoseRulesHold(bool eachForbidsTheOthers)
     {
         Game.Load(1);
+        GameObject[] templates = GameObject.FindGameObjectsWithTag("defaultplains");
+        if (eachForbidsTheOthers)
+            foreach (GameObject template in templates)
+                foreach (Rules side in template.GetComponent<HexBehavior>().limits.ruleList)
+                    side.rules = templates.Where(other => other != template).ToList();
         Game.Frames(1);
         GameObject[,] hexes = Game.Get<MapGenerator>("Map").hexes;
-        GameObject[] templates = GameObject.FindGameObjectsWithTag("defaultplains");
         for (int x = 0; x < LevelScene.Size; x++)
             for (int y = 0; y < LevelScene.Size; y++)
             {
                 GameObject hex = hexes[x, y];
                 Assert.Equal("hex_" + x + "_" + y, hex.name);
+                // The placeholder that a template replaced is gone.
+                Assert.Single(Object.FindObjectsOfType<HexBehavior>(), behaviour => behaviour.name == hex.name);
                 bool edge = x == 0 || y == 0 || x == LevelScene.Size - 1 || y == LevelScene.Size - 1;
-                Assert.Equal(edge ? "EdgeHex" : "plains", hex.tag);
+                (int, int)[] beside = Level.Neighbours(x, y);
                 if (edge)
                 {
+                    Assert.Equal("EdgeHex", hex.tag);
                     Assert.Null(hex.GetComponent<MeshRenderer>());
                     continue;
                 }
+                if (hex.tag == "DefaultHex")
+                {
+                    // A placeholder stays only where the templates beside it rule out every template.
+                    var ruledOut = Enumerable.Range(0, 6).Select(side => hexes[beside[side].Item1, beside[side].Item2])
+                        .Where(neighbour => neighbour.tag == "plains").SelectMany(neighbour => neighbour.GetComponent<HexBehavior>().limits.ruleList[0].rules);
+                    Assert.Empty(templates.Except(ruledOut));
+                    continue;
+                }
+                Assert.Equal("plains", hex.tag);
                 List<Rules> rules = hex.GetComponent<HexBehavior>().limits.ruleList;
-                (int, int)[] beside = Level.Neighbours(x, y);
                 for (int side = 0; side < 6; side++)
                 {
                     GameObject neighbour = hexes[beside[side].Item1, beside[side].Item2];
