@@ -49,6 +49,14 @@ public class BulletMovementScript : MonoBehaviour
             // Solves |p + v·t| = speed·t for t, with p the offset to the target and v the target's
             // agent velocity. Example: target 10 units away, standing still, speed 5: t = 2.
             timeToCollision = (-((xp * xspd) + (yp * yspd)) / ((xspd * xspd) + (yspd * yspd) - speed * speed)) - (Mathf.Sqrt(((xp * xspd) + (yp * yspd)) * ((xp * xspd) + (yp * yspd)) - (((xp * xp) + (yp * yp)) * ((xspd * xspd) + (yspd * yspd) - speed * speed))) / ((xspd * xspd) + (yspd * yspd) - speed * speed));
+            // A target as fast as the bullet or faster may give no positive time; the bullet then aims
+            // at where the target stands now.
+            if (!(timeToCollision > 0))
+            {
+                xspd = 0;
+                yspd = 0;
+                timeToCollision = Mathf.Sqrt((xp * xp) + (yp * yp)) / speed;
+            }
             // Dividing by t gives a velocity of length speed. In the example that is (10 + 0)/2 =
             // 5.
             direction.x = (xp + (timeToCollision * xspd)) / timeToCollision;

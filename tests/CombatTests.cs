@@ -57,6 +57,23 @@ public class CombatTests
     }
 
     [Fact]
+    public void ABulletSlowerThanAUnitGoingSquareToItAimsWhereTheUnitIsAndIsGoneAfterItsFlightTimeAndASecond()
+    {
+        Level.LoadQuiet();
+        Level.Inventory.pawnPrefab.GetComponent<PlayerUnitControl>().playerUnitData.moveSpeed = 10;
+        GameObject unit = Level.Unit(new Vector3(0, 0, -40));
+        Game.Frames(4);
+        Vector3 way = unit.GetComponent<UnityEngine.AI.NavMeshAgent>().velocity.normalized;
+        GameObject bullet = Units.Bullet(Level.Enemy.basicTowerPrefab, unit.transform.position + new Vector3(-way.z, 0, way.x) * 10, unit);
+        bullet.GetComponent<BulletMovementScript>().speed = 5;
+        Vector3 unitWas = unit.transform.position;
+        Game.Run("wait 2");
+        Assert.InRange(Vector3.Distance(bullet.transform.position, unitWas), 0, 0.5f);
+        Game.Run("wait 1.1");
+        Assert.True(bullet == null);
+    }
+
+    [Fact]
     public void AUnitWithNoHealthDiesAndPaysTheOpponent()
     {
         Level.LoadQuiet();
