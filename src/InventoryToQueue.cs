@@ -374,12 +374,12 @@ public class InventoryToQueue : MonoBehaviour
                                 print("unknown unit value in queue 1 at position " + i);
                 break;
                         }
+            im.q1[i] = 9999;
             im.q1Images[i].sprite = im.defaultQueueImage;
             yield return new WaitForSeconds(1);
         }
         
-        // Overwrites the front of q1. If q2 is shorter than q1, the tail slots of q1 keep values
-        // from the wave just sent.
+        // Overwrites the front of q1. If q2 is shorter than q1, the tail slots of q1 stay empty.
         im.q2.CopyTo(im.q1, 0);
         for (int i = 0; i < im.q2.Length; i++)
         {

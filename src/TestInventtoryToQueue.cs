@@ -261,13 +261,13 @@ public class TestInventtoryToQueue : MonoBehaviour
                     break;
             }
 
+            im.q1[i] = 9999;
             im.q1Images[i].sprite = im.defaultQueueImage;
 
             yield return new WaitForSeconds(.4f);
         }
 
-        // q1 must be at least as long as q2. Any q1 slots beyond q2's length keep their earlier
-        // ids.
+        // q1 must be at least as long as q2. Any q1 slots beyond q2's length stay empty.
         im.q2.CopyTo(im.q1,0);
 
         for (int i = 0; i < im.q2.Length; i++)
@@ -285,10 +285,14 @@ public class TestInventtoryToQueue : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call starts its own coroutine, so two presses run two sends at once.
+    /// A call while a wave is still being sent is ignored, so only one send runs at a time.
     /// </summary>
     public void SendUnits()
     {
-        StartCoroutine(SendUnitsCoroutine());
+        if (!sendingUnits)
+        {
+            sendingUnits = true;
+            StartCoroutine(SendUnitsCoroutine());
+        }
     }
 }

@@ -167,6 +167,8 @@ public class LevelTests
     {
         Game.Load(1);
         Game.Frames(5);
+        // A second queue shorter than the first, as the sending allows: the first's tail is emptied too.
+        Level.Inventory.q2 = new[] { 9999, 9999, 9999 };
         Game.Run("click Charge");
         Assert.Equal(0, Level.Control.currentWave);
         for (int i = 0; i < 7; i++) Game.Run("click 5");
@@ -185,6 +187,21 @@ public class LevelTests
         Assert.Equal(new[] { 5, 9999, 9999, 9999, 9999, 9999 }, Level.Inventory.q1);
         Assert.All(Level.Inventory.q2, slot => Assert.Equal(9999, slot));
         Assert.False(Level.Queue.sendingUnits);
+    }
+
+    [Fact]
+    public void TheTrialQueueSendsOneWaveAtATime()
+    {
+        Level.LoadQuiet();
+        var trial = new GameObject("Trial Queue").AddComponent<TestInventtoryToQueue>();
+        (trial.GameManager, trial.start) = (GameObject.Find("Game Manager"), GameObject.Find("Map"));
+        Game.Frames(1);
+        Level.Inventory.q1[0] = 5;
+        trial.SendUnits();
+        trial.SendUnits();
+        Game.Run("wait 3");
+        Assert.Equal(1, Level.Control.currentWave);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
     }
 
     [Fact]
