@@ -214,6 +214,7 @@ public class PathWayGenerator : MonoBehaviour
     /// </summary>
     void ChangeTiles() {
 
+        List<Node> carved = new List<Node>();
         for (int i = 0; i < waypointCoordinates.Length - 1; i++)
         {
 
@@ -299,6 +300,12 @@ public class PathWayGenerator : MonoBehaviour
 
             foreach (Node curr2 in currentPath)
             {
+                // A cell that an earlier leg already carved keeps its one pathway tile.
+                if (carved.Contains(curr2))
+                {
+                    continue;
+                }
+                carved.Add(curr2);
                 // The neighbour data is read from the original map tile before that tile is
                 // destroyed below.
                 HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)curr2.graphLocation.x, (int)curr2.graphLocation.y].GetComponent<HexBehavior>();
