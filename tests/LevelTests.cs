@@ -22,13 +22,14 @@ public class LevelTests
                     side.rules = templates.Where(other => other != template).ToList();
         Game.Frames(1);
         GameObject[,] hexes = Game.Get<MapGenerator>("Map").hexes;
+        HexBehavior[] tiles = Object.FindObjectsOfType<HexBehavior>();
         for (int x = 0; x < LevelScene.Size; x++)
             for (int y = 0; y < LevelScene.Size; y++)
             {
                 GameObject hex = hexes[x, y];
                 Assert.Equal("hex_" + x + "_" + y, hex.name);
                 // The placeholder that a template replaced is gone.
-                Assert.Single(Object.FindObjectsOfType<HexBehavior>(), behaviour => behaviour.name == hex.name);
+                Assert.Single(tiles, behaviour => behaviour.name == hex.name);
                 bool edge = x == 0 || y == 0 || x == LevelScene.Size - 1 || y == LevelScene.Size - 1;
                 (int, int)[] beside = Level.Neighbours(x, y);
                 if (edge)
