@@ -309,7 +309,7 @@ public class PathWayGenerator : MonoBehaviour
                 // The neighbour data is read from the original map tile before that tile is
                 // destroyed below.
                 HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)curr2.graphLocation.x, (int)curr2.graphLocation.y].GetComponent<HexBehavior>();
-                GameObject start = Instantiate(pathway, curr2.tile.transform.position, Quaternion.identity) as GameObject;
+                GameObject start = Instantiate(pathway, curr2.tile.transform.position, Quaternion.identity);
                 start.transform.SetParent(gameObject.transform);
                 start.GetComponent<HexBehavior>().x = (int)curr2.graphLocation.x;
                 start.GetComponent<HexBehavior>().y = (int)curr2.graphLocation.y;
@@ -338,7 +338,7 @@ public class PathWayGenerator : MonoBehaviour
             GameObject waypoint = GameObject.Find("hex_" + towerCoordinates[i].x.ToString() + "_" + towerCoordinates[i].y.ToString());
             HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)towerCoordinates[i].x, (int)towerCoordinates[i].y].GetComponent<HexBehavior>();
 
-            GameObject start = Instantiate(tower, waypoint.transform.position, Quaternion.identity) as GameObject;
+            GameObject start = Instantiate(tower, waypoint.transform.position, Quaternion.identity);
             start.transform.SetParent(gameObject.transform);
             start.GetComponent<HexBehavior>().x = (int)towerCoordinates[i].x;
             start.GetComponent<HexBehavior>().y = (int)towerCoordinates[i].y;
@@ -362,7 +362,7 @@ public class PathWayGenerator : MonoBehaviour
             GameObject waypoint = GameObject.Find("hex_" + volcanoCoordinates[i].x.ToString() + "_" + volcanoCoordinates[i].y.ToString());
             HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)volcanoCoordinates[i].x, (int)volcanoCoordinates[i].y].GetComponent<HexBehavior>();
 
-            GameObject start = Instantiate(volcano, waypoint.transform.position, Quaternion.identity) as GameObject;
+            GameObject start = Instantiate(volcano, waypoint.transform.position, Quaternion.identity);
             start.transform.SetParent(gameObject.transform);
             start.GetComponent<HexBehavior>().x = (int)volcanoCoordinates[i].x;
             start.GetComponent<HexBehavior>().y = (int)volcanoCoordinates[i].y;
@@ -384,7 +384,7 @@ public class PathWayGenerator : MonoBehaviour
             GameObject waypoint = GameObject.Find("hex_" + beachCoordinates[i].x.ToString() + "_" + beachCoordinates[i].y.ToString());
             HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)beachCoordinates[i].x, (int)beachCoordinates[i].y].GetComponent<HexBehavior>();
 
-            GameObject start = Instantiate(beach, waypoint.transform.position, Quaternion.identity) as GameObject;
+            GameObject start = Instantiate(beach, waypoint.transform.position, Quaternion.identity);
             start.transform.SetParent(gameObject.transform);
             start.GetComponent<HexBehavior>().x = (int)beachCoordinates[i].x;
             start.GetComponent<HexBehavior>().y = (int)beachCoordinates[i].y;
@@ -406,7 +406,7 @@ public class PathWayGenerator : MonoBehaviour
             GameObject waypoint = GameObject.Find("hex_" + greenCoordinates[i].x.ToString() + "_" + greenCoordinates[i].y.ToString());
             HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)greenCoordinates[i].x, (int)greenCoordinates[i].y].GetComponent<HexBehavior>();
 
-            GameObject start = Instantiate(green, waypoint.transform.position, Quaternion.identity) as GameObject;
+            GameObject start = Instantiate(green, waypoint.transform.position, Quaternion.identity);
             start.transform.SetParent(gameObject.transform);
             start.GetComponent<HexBehavior>().x = (int)greenCoordinates[i].x;
             start.GetComponent<HexBehavior>().y = (int)greenCoordinates[i].y;
