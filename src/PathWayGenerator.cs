@@ -309,15 +309,15 @@ public class PathWayGenerator : MonoBehaviour
                 // The neighbour data is read from the original map tile before that tile is
                 // destroyed below.
                 HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)curr2.graphLocation.x, (int)curr2.graphLocation.y].GetComponent<HexBehavior>();
-                GameObject start = Instantiate(pathway, curr2.tile.transform.position, Quaternion.identity);
-                start.transform.SetParent(gameObject.transform);
-                start.GetComponent<HexBehavior>().x = (int)curr2.graphLocation.x;
-                start.GetComponent<HexBehavior>().y = (int)curr2.graphLocation.y;
-                start.GetComponent<HexBehavior>().neighbors = hb.neighbors;
+                GameObject newTile = Instantiate(pathway, curr2.tile.transform.position, Quaternion.identity);
+                newTile.transform.SetParent(gameObject.transform);
+                newTile.GetComponent<HexBehavior>().x = (int)curr2.graphLocation.x;
+                newTile.GetComponent<HexBehavior>().y = (int)curr2.graphLocation.y;
+                newTile.GetComponent<HexBehavior>().neighbors = hb.neighbors;
                 // The replacement keeps the hex_i_j name so later lookups by coordinate find it.
-                start.name = "hex_" + curr2.graphLocation.x.ToString() + "_" + curr2.graphLocation.y.ToString();
-                Debug.Log("Start Hex is " + start.name);
-                start.GetComponent<HexBehavior>().hex = start;
+                newTile.name = "hex_" + curr2.graphLocation.x.ToString() + "_" + curr2.graphLocation.y.ToString();
+                Debug.Log("Start Hex is " + newTile.name);
+                newTile.GetComponent<HexBehavior>().hex = newTile;
                 // Destroy takes effect at the end of the frame, so a Find for this name in the
                 // same frame can still return the old tile.
                 Destroy(map.GetComponent<MapGenerator>().hexes[(int)curr2.graphLocation.x, (int)curr2.graphLocation.y]);
@@ -335,19 +335,19 @@ public class PathWayGenerator : MonoBehaviour
     {
         for (int i = 0; i < towerCoordinates.Length; i++)
         {
-            GameObject waypoint = GameObject.Find("hex_" + towerCoordinates[i].x.ToString() + "_" + towerCoordinates[i].y.ToString());
+            GameObject oldTile = GameObject.Find("hex_" + towerCoordinates[i].x.ToString() + "_" + towerCoordinates[i].y.ToString());
             HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)towerCoordinates[i].x, (int)towerCoordinates[i].y].GetComponent<HexBehavior>();
 
-            GameObject start = Instantiate(tower, waypoint.transform.position, Quaternion.identity);
-            start.transform.SetParent(gameObject.transform);
-            start.GetComponent<HexBehavior>().x = (int)towerCoordinates[i].x;
-            start.GetComponent<HexBehavior>().y = (int)towerCoordinates[i].y;
-            start.GetComponent<HexBehavior>().neighbors = hb.neighbors;
-            start.name = "hex_" + towerCoordinates[i].x.ToString() + "_" + towerCoordinates[i].y.ToString();
-            Debug.Log("Start Hex is " + start.name);
-            start.GetComponent<HexBehavior>().hex = start;
+            GameObject newTile = Instantiate(tower, oldTile.transform.position, Quaternion.identity);
+            newTile.transform.SetParent(gameObject.transform);
+            newTile.GetComponent<HexBehavior>().x = (int)towerCoordinates[i].x;
+            newTile.GetComponent<HexBehavior>().y = (int)towerCoordinates[i].y;
+            newTile.GetComponent<HexBehavior>().neighbors = hb.neighbors;
+            newTile.name = "hex_" + towerCoordinates[i].x.ToString() + "_" + towerCoordinates[i].y.ToString();
+            Debug.Log("Start Hex is " + newTile.name);
+            newTile.GetComponent<HexBehavior>().hex = newTile;
             Destroy(map.GetComponent<MapGenerator>().hexes[(int)towerCoordinates[i].x, (int)towerCoordinates[i].y]);
-            towersForAI[i] = start;
+            towersForAI[i] = newTile;
         }
     }
 
@@ -359,17 +359,17 @@ public class PathWayGenerator : MonoBehaviour
     {
         for (int i = 0; i < volcanoCoordinates.Length; i++)
         {
-            GameObject waypoint = GameObject.Find("hex_" + volcanoCoordinates[i].x.ToString() + "_" + volcanoCoordinates[i].y.ToString());
+            GameObject oldTile = GameObject.Find("hex_" + volcanoCoordinates[i].x.ToString() + "_" + volcanoCoordinates[i].y.ToString());
             HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)volcanoCoordinates[i].x, (int)volcanoCoordinates[i].y].GetComponent<HexBehavior>();
 
-            GameObject start = Instantiate(volcano, waypoint.transform.position, Quaternion.identity);
-            start.transform.SetParent(gameObject.transform);
-            start.GetComponent<HexBehavior>().x = (int)volcanoCoordinates[i].x;
-            start.GetComponent<HexBehavior>().y = (int)volcanoCoordinates[i].y;
-            start.GetComponent<HexBehavior>().neighbors = hb.neighbors;
-            start.name = "hex_" + volcanoCoordinates[i].x.ToString() + "_" + volcanoCoordinates[i].y.ToString();
-            Debug.Log("Start Hex is " + start.name);
-            start.GetComponent<HexBehavior>().hex = start;
+            GameObject newTile = Instantiate(volcano, oldTile.transform.position, Quaternion.identity);
+            newTile.transform.SetParent(gameObject.transform);
+            newTile.GetComponent<HexBehavior>().x = (int)volcanoCoordinates[i].x;
+            newTile.GetComponent<HexBehavior>().y = (int)volcanoCoordinates[i].y;
+            newTile.GetComponent<HexBehavior>().neighbors = hb.neighbors;
+            newTile.name = "hex_" + volcanoCoordinates[i].x.ToString() + "_" + volcanoCoordinates[i].y.ToString();
+            Debug.Log("Start Hex is " + newTile.name);
+            newTile.GetComponent<HexBehavior>().hex = newTile;
             Destroy(map.GetComponent<MapGenerator>().hexes[(int)volcanoCoordinates[i].x, (int)volcanoCoordinates[i].y]);
         }
     }
@@ -381,17 +381,17 @@ public class PathWayGenerator : MonoBehaviour
     {
         for (int i = 0; i < beachCoordinates.Length; i++)
         {
-            GameObject waypoint = GameObject.Find("hex_" + beachCoordinates[i].x.ToString() + "_" + beachCoordinates[i].y.ToString());
+            GameObject oldTile = GameObject.Find("hex_" + beachCoordinates[i].x.ToString() + "_" + beachCoordinates[i].y.ToString());
             HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)beachCoordinates[i].x, (int)beachCoordinates[i].y].GetComponent<HexBehavior>();
 
-            GameObject start = Instantiate(beach, waypoint.transform.position, Quaternion.identity);
-            start.transform.SetParent(gameObject.transform);
-            start.GetComponent<HexBehavior>().x = (int)beachCoordinates[i].x;
-            start.GetComponent<HexBehavior>().y = (int)beachCoordinates[i].y;
-            start.GetComponent<HexBehavior>().neighbors = hb.neighbors;
-            start.name = "hex_" + beachCoordinates[i].x.ToString() + "_" + beachCoordinates[i].y.ToString();
-            Debug.Log("Start Hex is " + start.name);
-            start.GetComponent<HexBehavior>().hex = start;
+            GameObject newTile = Instantiate(beach, oldTile.transform.position, Quaternion.identity);
+            newTile.transform.SetParent(gameObject.transform);
+            newTile.GetComponent<HexBehavior>().x = (int)beachCoordinates[i].x;
+            newTile.GetComponent<HexBehavior>().y = (int)beachCoordinates[i].y;
+            newTile.GetComponent<HexBehavior>().neighbors = hb.neighbors;
+            newTile.name = "hex_" + beachCoordinates[i].x.ToString() + "_" + beachCoordinates[i].y.ToString();
+            Debug.Log("Start Hex is " + newTile.name);
+            newTile.GetComponent<HexBehavior>().hex = newTile;
             Destroy(map.GetComponent<MapGenerator>().hexes[(int)beachCoordinates[i].x, (int)beachCoordinates[i].y]);
         }
     }
@@ -403,17 +403,17 @@ public class PathWayGenerator : MonoBehaviour
     {
         for (int i = 0; i < greenCoordinates.Length; i++)
         {
-            GameObject waypoint = GameObject.Find("hex_" + greenCoordinates[i].x.ToString() + "_" + greenCoordinates[i].y.ToString());
+            GameObject oldTile = GameObject.Find("hex_" + greenCoordinates[i].x.ToString() + "_" + greenCoordinates[i].y.ToString());
             HexBehavior hb = map.GetComponent<MapGenerator>().hexes[(int)greenCoordinates[i].x, (int)greenCoordinates[i].y].GetComponent<HexBehavior>();
 
-            GameObject start = Instantiate(green, waypoint.transform.position, Quaternion.identity);
-            start.transform.SetParent(gameObject.transform);
-            start.GetComponent<HexBehavior>().x = (int)greenCoordinates[i].x;
-            start.GetComponent<HexBehavior>().y = (int)greenCoordinates[i].y;
-            start.GetComponent<HexBehavior>().neighbors = hb.neighbors;
-            start.name = "hex_" + greenCoordinates[i].x.ToString() + "_" + greenCoordinates[i].y.ToString();
-            Debug.Log("Start Hex is " + start.name);
-            start.GetComponent<HexBehavior>().hex = start;
+            GameObject newTile = Instantiate(green, oldTile.transform.position, Quaternion.identity);
+            newTile.transform.SetParent(gameObject.transform);
+            newTile.GetComponent<HexBehavior>().x = (int)greenCoordinates[i].x;
+            newTile.GetComponent<HexBehavior>().y = (int)greenCoordinates[i].y;
+            newTile.GetComponent<HexBehavior>().neighbors = hb.neighbors;
+            newTile.name = "hex_" + greenCoordinates[i].x.ToString() + "_" + greenCoordinates[i].y.ToString();
+            Debug.Log("Start Hex is " + newTile.name);
+            newTile.GetComponent<HexBehavior>().hex = newTile;
             Destroy(map.GetComponent<MapGenerator>().hexes[(int)greenCoordinates[i].x, (int)greenCoordinates[i].y]);
         }
     }
