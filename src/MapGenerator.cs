@@ -206,11 +206,10 @@ public class MapGenerator : MonoBehaviour
                     }
                     i = Random.Range(0, GenObjects.GetLength(0));
                     GameObject HexGen = Instantiate(GenObjects[i], hexes[x, y].transform.position, Quaternion.identity);
-                    HexBehavior hexcomp = hexes[x, y].GetComponent<HexBehavior>();
                     HexGen.transform.SetParent(transform);
-                    HexGen.GetComponent<HexBehavior>().x = hexcomp.x;
-                    HexGen.GetComponent<HexBehavior>().y = hexcomp.y;
-                    HexGen.GetComponent<HexBehavior>().neighbors = hexcomp.neighbors;
+                    HexGen.GetComponent<HexBehavior>().x = hexBehavior.x;
+                    HexGen.GetComponent<HexBehavior>().y = hexBehavior.y;
+                    HexGen.GetComponent<HexBehavior>().neighbors = hexBehavior.neighbors;
                     HexGen.name = "hex_" + x + "_" + y;
                     HexGen.tag = "plains";
                     Destroy(hexes[x, y]);
