@@ -63,7 +63,6 @@ public class InventoryManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        RectTransform rectTransform = canvas.GetComponent<RectTransform>();
         //slot related code 
         q1 = new int[queueSize];
         q2 = new int[queueSize];
