@@ -34,7 +34,7 @@ public class BulletMovementScript : MonoBehaviour
         // followed.
         if (frame == 2)
         {
-            pos = target.transform.GetChild(0).transform.position;
+            pos = target.transform.GetChild(0).position;
 
             float xpa = target.transform.position.x;
             float xpb = transform.position.x;

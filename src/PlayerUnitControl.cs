@@ -41,7 +41,7 @@ public class PlayerUnitControl : MonoBehaviour
         // removed.
         if (health <= 0 && isButton == false)
         {
-            FindObjectOfType<EnemyAI>().GetComponent<EnemyAI>().enemyCoins += 5;
+            FindObjectOfType<EnemyAI>().enemyCoins += 5;
             Destroy(gameObject);
         }
     }
